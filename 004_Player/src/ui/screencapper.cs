@@ -1,0 +1,59 @@
+using System;
+using System.Text;
+using System.IO;
+using System.Security.Cryptography;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Player.ui
+{
+    static class screencapper
+    {
+        private static Environment.SpecialFolder appdata = Environment.SpecialFolder.ApplicationData;
+        private static string capPath = System.Environment.GetFolderPath(appdata) + "\\PriveLor\\caps\\";
+
+        public static void Capture(Rectangle screenRect, string filename)
+        {
+            if (!Directory.Exists(capPath))
+            {
+                Directory.CreateDirectory(capPath);
+            }
+
+            // A rectangle with zero width or height makes the Bitmap constructor throw.
+            Bitmap bmp = new Bitmap(screenRect.Width, screenRect.Height);
+            Graphics gfxScreenshot = Graphics.FromImage(bmp);
+
+            gfxScreenshot.CopyFromScreen(screenRect.X, screenRect.Y, 0, 0, bmp.Size);
+            gfxScreenshot.Dispose();
+
+            string fn = capPath + capNameEncode(filename);
+            bmp.Save(fn);
+
+        }
+
+
+        public static Image Retrieve(string filename)
+        {
+            // Any load failure, including a missing capture, yields a blank 1x1 bitmap instead of
+            // an exception.
+            try
+            {
+                return Image.FromFile(capPath + capNameEncode(filename));
+            }
+            catch
+            {
+                return new Bitmap(1, 1);
+            }
+            
+        }
+
+        /// <summary>
+        /// The same name always maps to the same file, e.g. "AB" becomes "QUI=.bmp".
+        /// </summary>
+        private static string capNameEncode(string name){
+            byte[] clearBytes = Encoding.ASCII.GetBytes(name);
+            string b64 = Convert.ToBase64String(clearBytes);
+            return b64 + ".bmp";
+        }
+    }
+}
