@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 using AddEditor.ui;
-using AddEditor.Properties;
 using skincrafter;
 using SeriousBit.Licensing;
 
