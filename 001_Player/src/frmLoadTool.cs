@@ -103,7 +103,8 @@ namespace AddEditor.ui
         {
             if (player.runningPlugin != null)
             {
-                player.HandleKeyPress(e.KeyCode.ToString());
+                // Mono names Keys.Return "Enter"; the player expects "Return".
+                player.HandleKeyPress(e.KeyCode == Keys.Return ? "Return" : e.KeyCode.ToString());
             }
         }
 

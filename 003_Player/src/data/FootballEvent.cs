@@ -241,7 +241,7 @@ namespace Player.data
         /// Builds the filter menu in a fixed order: event type, teams, players, rating, then clear.
         /// Entries for missing teams or players are left out.
         /// </summary>
-        public EventMenuItem[] eventmenu
+        public virtual EventMenuItem[] eventmenu
         {
             get
             {

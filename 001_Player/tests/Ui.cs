@@ -1,0 +1,94 @@
+using System;
+using System.Collections;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Drives the windows from a test: private members, the message loop and message boxes.
+/// Run from the run layout (out/), as the programs are.
+/// </summary>
+static class Ui
+{
+    public static readonly string Data = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../data/"));
+
+    /// <summary>
+    /// The runner starts in the tests' folder; the programs run from out/.
+    /// </summary>
+    public static void RunFromLayout()
+    {
+        Directory.SetCurrentDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../out"));
+    }
+
+    public static T Get<T>(object target, string name)
+    {
+        Type type = target.GetType();
+        FieldInfo field = null;
+        for (; field == null && type != null; type = type.BaseType)
+        {
+            field = type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+        }
+        return (T)field.GetValue(target);
+    }
+
+    public static object Call(object target, string name, params object[] args)
+    {
+        Type type = target as Type ?? target.GetType();
+        MethodInfo method = type.GetMethod(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+        return method.Invoke(target is Type ? null : target, args);
+    }
+
+    /// <summary>
+    /// Clicks a private button's handler, as the button would.
+    /// </summary>
+    public static void Click(object form, string handler)
+    {
+        Call(form, handler, null, EventArgs.Empty);
+    }
+
+    public static bool WaitFor(Func<bool> condition, int ms = 8000)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!condition())
+        {
+            if (watch.ElapsedMilliseconds > ms)
+            {
+                return false;
+            }
+            Application.DoEvents();
+            Thread.Sleep(20);
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// Runs the action, answers the first message box it shows and returns that box's text.
+    /// </summary>
+    public static string Answer(DialogResult answer, Action action)
+    {
+        string text = null;
+        System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer();
+        closer.Interval = 50;
+        closer.Tick += delegate
+        {
+            foreach (Form form in new ArrayList(Application.OpenForms))
+            {
+                if (text == null && form.GetType().Name == "MessageBoxForm")
+                {
+                    text = Get<string>(form, "msgbox_text");
+                    form.DialogResult = answer;
+                }
+            }
+        };
+        closer.Start();
+        action();
+        WaitFor(() => text != null);
+        closer.Stop();
+        return text;
+    }
+}

@@ -1,0 +1,73 @@
+using System;
+using System.Windows.Forms;
+using Player.data;
+
+namespace Player
+{
+    /// <summary>
+    /// The football browser: the matches of the database, playing a match's events in the host
+    /// and deleting a match.
+    /// </summary>
+    public class frmBrowser : Form
+    {
+        private editdata data = new editdata();
+        private Match[] matches = new Match[0];
+        private ListBox lstMatches = new ListBox();
+        private Button btnPlay = new Button();
+        private Button btnDelete = new Button();
+
+        public frmBrowser()
+        {
+            Text = "Football";
+            ClientSize = new System.Drawing.Size(332, 458);
+            lstMatches.SetBounds(4, 4, 324, 420);
+            lstMatches.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            btnPlay.Text = "Play match";
+            btnPlay.SetBounds(4, 430, 160, 24);
+            btnPlay.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+            btnPlay.Click += new EventHandler(btnPlay_Click);
+            btnDelete.Text = "Delete match";
+            btnDelete.SetBounds(168, 430, 160, 24);
+            btnDelete.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+            btnDelete.Click += new EventHandler(btnDelete_Click);
+            Controls.AddRange(new Control[] { lstMatches, btnPlay, btnDelete });
+            updatematchlist();
+        }
+
+        public void updatematchlist()
+        {
+            lstMatches.Items.Clear();
+            matches = data.getMatches() ?? new Match[0];
+            foreach (Match match in matches)
+            {
+                lstMatches.Items.Add(match.describeMatch().Replace("\n\t", " - "));
+            }
+        }
+
+        private void btnPlay_Click(object sender, EventArgs e)
+        {
+            if (lstMatches.SelectedIndex == -1)
+            {
+                return;
+            }
+            FootballEvent[] events = matches[lstMatches.SelectedIndex].getEvents();
+            Event[] playlist = new Event[events.Length];
+            for (int i = 0; i < events.Length; i++)
+            {
+                playlist[i] = events[i].toEvent;
+            }
+            filter.currentWholePlaylist = playlist;
+            PluginData.Player.runningPlugin = PluginData.thisPlugin;
+            PluginData.Player.Playlist = playlist;
+        }
+
+        private void btnDelete_Click(object sender, EventArgs e)
+        {
+            if (lstMatches.SelectedIndex != -1)
+            {
+                data.deleteMatch(matches[lstMatches.SelectedIndex]);
+                updatematchlist();
+            }
+        }
+    }
+}
