@@ -130,6 +130,8 @@ namespace Player
         public void buildIconLine()
         {
             deleteIconLine();
+            // The new strip has no highlighted icon yet.
+            this.lasteventindex = -1;
 
             // The strip is built from the player's list rather than the argument passed in, and
             // eventPlaylist is synced to it.
