@@ -20,6 +20,7 @@ namespace Player
         public MediaControls()
         {
             FormBorderStyle = FormBorderStyle.None;
+            ClientSize = new System.Drawing.Size(480, 36);
             btnPlay.Text = "Play";
             btnPlay.SetBounds(2, 4, 60, 26);
             btnPlay.Click += delegate { player.play(); };

@@ -161,9 +161,12 @@ namespace Player
             dispose();
         }
 
+        /// <summary>
+        /// Runs again when Done or Cancel closes the form, by then without a player.
+        /// </summary>
         public void dispose()
         {
-            syncPlayer.stop();
+            syncPlayer?.stop();
             syncPlayer = null;
             GC.Collect();
         }

@@ -10,7 +10,11 @@ namespace Player.ui
     static class screencapper
     {
         private static Environment.SpecialFolder appdata = Environment.SpecialFolder.ApplicationData;
-        private static string capPath = System.Environment.GetFolderPath(appdata) + "\\PriveLor\\caps\\";
+        /// <summary>
+        /// Built with the system's separator: images are saved and loaded outside Mono's path
+        /// mapping.
+        /// </summary>
+        private static string capPath = Path.Combine(System.Environment.GetFolderPath(appdata), "PriveLor", "caps") + Path.DirectorySeparatorChar;
 
         public static void Capture(Rectangle screenRect, string filename)
         {
