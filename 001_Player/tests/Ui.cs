@@ -15,25 +15,32 @@ using Xunit;
 /// </summary>
 static class Ui
 {
-    public static readonly string Data = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../data/"));
+    /// <summary>
+    /// The checkout, seen from a part's tests/bin/Debug.
+    /// </summary>
+    public static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../"));
+    public static readonly string Data = Root + "001_Player/tests/data/";
 
     /// <summary>
     /// The runner starts in the tests' folder; the programs run from out/.
     /// </summary>
     public static void RunFromLayout()
     {
-        Directory.SetCurrentDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../out"));
+        Directory.SetCurrentDirectory(Root + "out");
     }
 
+    /// <summary>
+    /// A field of the object, or a static field of the type given as target.
+    /// </summary>
     public static T Get<T>(object target, string name)
     {
-        Type type = target.GetType();
+        Type type = target as Type ?? target.GetType();
         FieldInfo field = null;
         for (; field == null && type != null; type = type.BaseType)
         {
             field = type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
         }
-        return (T)field.GetValue(target);
+        return (T)field.GetValue(target is Type ? null : target);
     }
 
     public static object Call(object target, string name, params object[] args)
