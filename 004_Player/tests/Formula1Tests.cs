@@ -75,8 +75,11 @@ public class Formula1Tests
             free.Start();
             providerPort = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
-            Process provider = Process.Start("python3", string.Format("\"{0}stubs/f1provider.py\" \"{1}\" {2}", Ui.Root, Folder, providerPort));
-            AppDomain.CurrentDomain.ProcessExit += delegate { provider.Kill(); };
+            ProcessStartInfo start = new ProcessStartInfo("python3", string.Format("\"{0}stubs/f1provider.py\" \"{1}\" {2}", Ui.Root, Folder, providerPort));
+            start.UseShellExecute = false;
+            start.RedirectStandardError = true;
+            Process provider = Process.Start(start);
+            AppDomain.CurrentDomain.DomainUnload += delegate { provider.Kill(); };
             Ui.WaitFor(() =>
             {
                 try
