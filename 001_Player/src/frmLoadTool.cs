@@ -33,7 +33,7 @@ namespace AddEditor.ui
 
             Panel pnlLeft = new Panel();
             pnlLeft.Dock = DockStyle.Left;
-            pnlLeft.Width = 340;
+            pnlLeft.Size = new System.Drawing.Size(340, 560);
             btnLicence.Text = Resources.License;
             btnLicence.SetBounds(4, 4, 100, 26);
             btnLicence.Click += new EventHandler(btnLicence_Click);

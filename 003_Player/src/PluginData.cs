@@ -38,6 +38,8 @@ namespace Player
                 }
                 FootballUI.TopLevel = false;
                 FootballUI.Parent = m_pnlUI;
+                FootballUI.Width = m_pnlUI.Width;
+                FootballUI.Height = m_pnlUI.Height;
                 FootballUI.FormBorderStyle = FormBorderStyle.None;
                 FootballUI.Dock = DockStyle.Fill;
                 FootballUI.Show();

@@ -20,17 +20,18 @@ namespace Player
         {
             Text = "Football";
             ClientSize = new System.Drawing.Size(332, 458);
-            lstMatches.SetBounds(4, 4, 324, 420);
-            lstMatches.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            lstMatches.Dock = DockStyle.Fill;
+            Panel pnlButtons = new Panel();
+            pnlButtons.Dock = DockStyle.Bottom;
+            pnlButtons.Height = 30;
             btnPlay.Text = "Play match";
-            btnPlay.SetBounds(4, 430, 160, 24);
-            btnPlay.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+            btnPlay.SetBounds(4, 3, 160, 24);
             btnPlay.Click += new EventHandler(btnPlay_Click);
             btnDelete.Text = "Delete match";
-            btnDelete.SetBounds(168, 430, 160, 24);
-            btnDelete.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+            btnDelete.SetBounds(168, 3, 160, 24);
             btnDelete.Click += new EventHandler(btnDelete_Click);
-            Controls.AddRange(new Control[] { lstMatches, btnPlay, btnDelete });
+            pnlButtons.Controls.AddRange(new Control[] { btnPlay, btnDelete });
+            Controls.AddRange(new Control[] { lstMatches, pnlButtons });
             updatematchlist();
         }
 
