@@ -46,18 +46,18 @@ namespace Player.vlc {
 
         //Set the time
         public void setTime(int time) {
-            // Converts milliseconds to a 0..1 fraction of the length, e.g. 30000 of 120000 gives
-            // 0.25. The cast keeps the division in floating point.
+            // Converts seconds to a 0..1 fraction of the length, e.g. 30 of 120 gives 0.25. The
+            // cast keeps the division in floating point.
             vlcinstance.PositionSet((float)time / (float)vlcinstance.LengthGet);
             reportError();
         }
 
-        //Retrieve the time in milliseconds
+        //Retrieve the time in whole seconds
         public int getTime() {
             // Both values must be positive; otherwise -1 signals that no time is known yet.
             if (vlcinstance.PositionGet > 0 && vlcinstance.LengthGet > 0) {
-                // Fraction times length back to milliseconds, e.g. 0.25 * 120000 gives 30000; the
-                // cast truncates.
+                // Fraction times length back to seconds, e.g. 0.25 * 120 gives 30; the cast
+                // truncates.
                 int time = (int)(vlcinstance.PositionGet * vlcinstance.LengthGet);
                 reportError();
                 return time;
@@ -91,7 +91,7 @@ namespace Player.vlc {
             vlcinstance.Stop();
         }
 
-        //Retrieve the length of the video file in milliseconde 
+        //Retrieve the length of the video file in whole seconds
         public int getLength() {
             return vlcinstance.LengthGet;
         }
@@ -104,7 +104,7 @@ namespace Player.vlc {
         }
 
         /// <summary>
-        /// Takes a fraction from 0 to 1, unlike setTime, which takes milliseconds.
+        /// Takes a fraction from 0 to 1, unlike setTime, which takes seconds.
         /// </summary>
         internal void setPosition(float position) {
             vlcinstance.PositionSet(position);
