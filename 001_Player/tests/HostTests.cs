@@ -32,7 +32,7 @@ public class HostTests : IDisposable
     }
 
     FakePlugin plugin = new FakePlugin();
-    frmLoadTool host = new frmLoadTool(new skinFile("Skins/default/main.skf"));
+    frmLoadTool host;
     frmPlayer window;
 
     static HostTests()
@@ -42,9 +42,7 @@ public class HostTests : IDisposable
 
     public HostTests()
     {
-        host.Show();
-        host.Register(plugin);
-        Ui.Get<ListBox>(host, "lstPlugins").SelectedIndex = 0;
+        host = Ui.Choose(plugin);
         window = Ui.Get<frmPlayer>(host, "player");
     }
 

@@ -5,6 +5,8 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using AddEditor.ui;
+using skincrafter;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -48,6 +50,18 @@ static class Ui
         Type type = target as Type ?? target.GetType();
         MethodInfo method = type.GetMethod(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
         return method.Invoke(target is Type ? null : target, args);
+    }
+
+    /// <summary>
+    /// The main window with the plug-in chosen in its list, as a user does.
+    /// </summary>
+    public static frmLoadTool Choose(PlugIns.IPlugin plugin)
+    {
+        frmLoadTool host = new frmLoadTool(new skinFile("Skins/default/main.skf"));
+        host.Show();
+        host.Register(plugin);
+        Get<ListBox>(host, "lstPlugins").SelectedIndex = 0;
+        return host;
     }
 
     /// <summary>

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using AddEditor.ui;
 using Player;
 using Player.data;
-using skincrafter;
 using Xunit;
 
 public class FootballTests
@@ -51,10 +50,7 @@ public class FootballTests
     {
         if (host == null)
         {
-            host = new frmLoadTool(new skinFile("Skins/default/main.skf"));
-            host.Show();
-            host.Register(new FootballPlugin());
-            Ui.Get<ListBox>(host, "lstPlugins").SelectedIndex = 0;
+            host = Ui.Choose(new FootballPlugin());
         }
         return Ui.Get<frmPlayer>(host, "player");
     }

@@ -10,7 +10,6 @@ using AddEditor.ui;
 using Player;
 using Player.data;
 using Player.ui;
-using skincrafter;
 using Xunit;
 
 public class Formula1Tests
@@ -101,10 +100,7 @@ public class Formula1Tests
     {
         if (host == null)
         {
-            host = new frmLoadTool(new skinFile("Skins/default/main.skf"));
-            host.Show();
-            host.Register(new AmericanFootballPlugin());
-            Ui.Get<ListBox>(host, "lstPlugins").SelectedIndex = 0;
+            host = Ui.Choose(new AmericanFootballPlugin());
         }
         // The browser's lone run clears it.
         PluginData.Player = Ui.Get<frmPlayer>(host, "player");
