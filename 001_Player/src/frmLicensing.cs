@@ -115,7 +115,11 @@ namespace Player
                 str = key.GetValue("InstallType").ToString();
             }
             string url = Resources.WWWProductPage + "?installtype=" + str;
-            Process.Start(url);
+            // Mono finds xdg-open for a URL but then never runs it, so on Unix it is called here.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                Process.Start("xdg-open", url);
+            else
+                Process.Start(url);
         }
 
         private void updateLicenceStatus()
