@@ -62,6 +62,19 @@ public class HostTests : IDisposable
     Panel Strip { get { return Ui.Get<Panel>(window, "iconPanel"); } }
     PictureBox Icon(int i) { return (PictureBox)Strip.Controls["icon-" + i].Controls["icon-" + i]; }
 
+    /// <summary>
+    /// Whether the icon shows the playing event's yellow border.
+    /// </summary>
+    bool Playing(int i)
+    {
+        return Ui.WaitFor(() =>
+        {
+            Bitmap border = new Bitmap(80, 68);
+            Strip.Controls["icon-" + i].DrawToBitmap(border, new Rectangle(0, 0, 80, 68));
+            return border.GetPixel(0, 30).ToArgb() == Color.Yellow.ToArgb();
+        }, 2000);
+    }
+
     bool PlaysEvent(int index) { return Ui.WaitFor(() => Engine.getCurrentEventIndex() == index && Vlc.getIsPlaying()); }
 
     [Fact]
@@ -94,10 +107,7 @@ public class HostTests : IDisposable
         Assert.EndsWith("clip_a.mp4", Vlc.getURL());
         Assert.True(PlaysEvent(1));
         Assert.EndsWith("clip_b.mp4", Vlc.getURL());
-        Ui.WaitFor(() => false, 300);
-        Bitmap border = new Bitmap(80, 68);
-        Strip.Controls["icon-1"].DrawToBitmap(border, new Rectangle(0, 0, 80, 68));
-        Assert.Equal(Color.Yellow.ToArgb(), border.GetPixel(0, 30).ToArgb());
+        Assert.True(Playing(1));
         Assert.True(Ui.WaitFor(() => !Vlc.getIsPlaying()));
         Assert.Equal(1, Engine.getCurrentEventIndex());
     }
@@ -222,9 +232,13 @@ public class HostTests : IDisposable
         Event[] whole = { Ev("clip_a.mp4", 0, 3000), Ev("clip_a.mp4", 4000, 6000) };
         plugin.player.Playlist = whole;
         window.updateeventPlaylist(new[] { whole[1] });
+        Assert.True(Playing(0));
         Assert.Equal(Resources.ThisWillResetTheActiveFilterS, Ui.Answer(DialogResult.Cancel, () => Ui.Click(host, "btnClearFilter_Click")));
         Assert.Single(window.getCurrentPlaylist());
         Ui.Answer(DialogResult.OK, () => Ui.Click(host, "btnClearFilter_Click"));
         Assert.Equal(whole, window.getCurrentPlaylist());
+        // The new strip marks its playing icon again, though the index is the one marked before.
+        Assert.True(PlaysEvent(0));
+        Assert.True(Playing(0));
     }
 }
