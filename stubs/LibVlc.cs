@@ -19,7 +19,7 @@ namespace LibVlc
             if (engine == null)
             {
                 Core.Initialize();
-                engine = new LibVLC("--no-audio");
+                engine = new LibVLC();
             }
             mediaPlayer = new MediaPlayer(engine);
         }
