@@ -64,6 +64,18 @@ public class FootballTests
         matches.SelectedIndex = matches.Items.Cast<string>().ToList().FindIndex(s => s.StartsWith(Ui.Data + file));
     }
 
+    /// <summary>
+    /// A match played in the host from its browser.
+    /// </summary>
+    static frmPlayer PlayMatch(string file)
+    {
+        frmPlayer window = Host();
+        AddMatch(file);
+        Select(file);
+        Ui.Click(Browser, "btnPlay_Click");
+        return window;
+    }
+
     [Fact]
     public void TheHostListsFootballAndItsPanelListsTheMatches()
     {
@@ -79,10 +91,7 @@ public class FootballTests
     [Fact]
     public void PlayingAMatchHandsItsEventsToTheHost()
     {
-        frmPlayer window = Host();
-        AddMatch("clip_a.mp4");
-        Select("clip_a.mp4");
-        Ui.Click(Browser, "btnPlay_Click");
+        frmPlayer window = PlayMatch("clip_a.mp4");
         Assert.Equal(new[] { 1000, 3000, 6000 }, window.getWholePlaylist().Select(e => e.start));
         Assert.Equal(Ui.Data + "clip_a.mp4", window.getWholePlaylist()[0].filepath);
         Assert.Same(window.getWholePlaylist(), filter.currentWholePlaylist);
@@ -104,10 +113,7 @@ public class FootballTests
     [Fact]
     public void TheIconMenuNarrowsByTypeTeamPlayerAndStarsAndClears()
     {
-        frmPlayer window = Host();
-        AddMatch("clip_b.mp4");
-        Select("clip_b.mp4");
-        Ui.Click(Browser, "btnPlay_Click");
+        frmPlayer window = PlayMatch("clip_b.mp4");
         Panel strip = Ui.Get<Panel>(window, "iconPanel");
         Func<int, string, ToolStripItem> item = (i, name) => strip.Controls["icon-" + i].Controls["icon-" + i].ContextMenuStrip.Items[name];
         Func<int[]> starts = () => window.getCurrentPlaylist().Select(e => e.start).ToArray();

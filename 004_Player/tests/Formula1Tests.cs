@@ -109,6 +109,18 @@ public class Formula1Tests
 
     static frmBrowser HostBrowser { get { return Ui.Get<frmBrowser>(typeof(PluginData), "FootballUI"); } }
 
+    /// <summary>
+    /// A race played in the host from its browser, as a user starts it.
+    /// </summary>
+    static frmPlayer PlayRace(string race, int syncoffset = 0)
+    {
+        frmPlayer window = Host();
+        AddRace(race, syncoffset);
+        Select(HostBrowser, race);
+        Ui.Click(HostBrowser, "btnPlay_Click");
+        return window;
+    }
+
     static string[] Names(Player.data.Event[] playlist)
     {
         return playlist.Select(e => e.name).ToArray();
@@ -212,10 +224,7 @@ public class Formula1Tests
     [Fact]
     public void PlayingARaceHandsTheHostItsEventsWithTheSyncOffset()
     {
-        frmPlayer window = Host();
-        AddRace("Play GP", 500);
-        Select(HostBrowser, "Play GP");
-        Ui.Click(HostBrowser, "btnPlay_Click");
+        frmPlayer window = PlayRace("Play GP", 500);
         Assert.Equal(new[] { 1500, 4500, 8500 }, window.getWholePlaylist().Select(e => e.start));
         Assert.Equal(new[] { "Start", "Goal", "Crash" }, Names(filter.currentWholePlaylist));
         window.stop();
@@ -224,10 +233,7 @@ public class Formula1Tests
     [Fact]
     public void TheIconMenuNarrowsByDriverStarsAndEventAndClears()
     {
-        frmPlayer window = Host();
-        AddRace("Menu GP");
-        Select(HostBrowser, "Menu GP");
-        Ui.Click(HostBrowser, "btnPlay_Click");
+        frmPlayer window = PlayRace("Menu GP");
         Panel strip = Ui.Get<Panel>(window, "iconPanel");
         Func<int, string, ToolStripItem> item = (i, name) => strip.Controls["icon-" + i].Controls["icon-" + i].ContextMenuStrip.Items[name];
         Assert.Equal(new[] { "event-Start", "driver-Alonso", "rating-2", "clear-clear" },
@@ -247,10 +253,7 @@ public class Formula1Tests
     [Fact]
     public void UpAndDownKeysRaiseAndLowerTheRatingFilter()
     {
-        frmPlayer window = Host();
-        AddRace("Keys GP");
-        Select(HostBrowser, "Keys GP");
-        Ui.Click(HostBrowser, "btnPlay_Click");
+        frmPlayer window = PlayRace("Keys GP");
         Action<Keys> key = k => Ui.Call(host, "frmLoadTool_KeyDown", host, new KeyEventArgs(k));
         key(Keys.Up);
         key(Keys.Up);
@@ -298,10 +301,7 @@ public class Formula1Tests
     [Fact]
     public void WatchingTheVideoPlaysTheWholeFileInTheHost()
     {
-        frmPlayer window = Host();
-        AddRace("Watch GP");
-        Select(HostBrowser, "Watch GP");
-        Ui.Click(HostBrowser, "btnPlay_Click");
+        frmPlayer window = PlayRace("Watch GP");
         Ui.Click(HostBrowser, "btnWatch_Click");
         Assert.Empty(Ui.Get<Panel>(window, "iconPanel").Controls);
         object vlc = Ui.Get<object>(typeof(Player.data.player), "vlcPlayer");
