@@ -44,9 +44,12 @@ namespace Player.data
             vlcPlayer.setPlayPanel(panel);
         }
 
+        /// <summary>
+        /// Stops what plays, so an empty playlist plays nothing.
+        /// </summary>
         public void setPlaylist(Event[] playlist)
         {
-            tmrEvent.Stop();
+            stop();
             this.playlist = playlist;
             current = -1;
         }
