@@ -51,15 +51,7 @@ namespace Player
             {
                 return;
             }
-            FootballEvent[] events = matches[lstMatches.SelectedIndex].getEvents();
-            Event[] playlist = new Event[events.Length];
-            for (int i = 0; i < events.Length; i++)
-            {
-                playlist[i] = events[i].toEvent;
-            }
-            filter.currentWholePlaylist = playlist;
-            PluginData.Player.runningPlugin = PluginData.thisPlugin;
-            PluginData.Player.Playlist = playlist;
+            filter.currentWholePlaylist = filter.play(matches[lstMatches.SelectedIndex].getEvents());
         }
 
         private void btnDelete_Click(object sender, EventArgs e)

@@ -19,15 +19,22 @@ namespace Player.data
         public static void handleIconFilter(object sender, EventArgs e)
         {
             string[] arrparts = ((ToolStripMenuItem)sender).Name.Split('-');
-            FootballEvent[] filtered = manage(reload(currentWholePlaylist), reload(PluginData.Player.Playlist), arrparts[0], arrparts[1]);
+            play(manage(reload(currentWholePlaylist), reload(PluginData.Player.Playlist), arrparts[0], arrparts[1]));
+        }
 
-            Event[] newplaylist = new Event[filtered.Length];
-            for (int i = 0; i < filtered.Length; i++)
+        /// <summary>
+        /// Hands the events to the host as its playlist, the running plug-in set first.
+        /// </summary>
+        public static Event[] play(FootballEvent[] events)
+        {
+            Event[] playlist = new Event[events.Length];
+            for (int i = 0; i < events.Length; i++)
             {
-                newplaylist[i] = filtered[i].toEvent;
+                playlist[i] = events[i].toEvent;
             }
             PluginData.Player.runningPlugin = PluginData.thisPlugin;
-            PluginData.Player.Playlist = newplaylist;
+            PluginData.Player.Playlist = playlist;
+            return playlist;
         }
 
         /// <summary>
