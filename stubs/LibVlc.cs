@@ -46,6 +46,11 @@ namespace LibVlc
             {
                 mediaPlayer.Media = new Media(engine, target, target.Contains("://") ? FromType.FromLocation : FromType.FromPath);
             }
+            // libvlc ignores Play on a media that has ended; stopping first starts it again.
+            if (mediaPlayer.State == VLCState.Ended)
+            {
+                mediaPlayer.Stop();
+            }
             mediaPlayer.Play();
         }
 
