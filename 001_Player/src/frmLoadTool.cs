@@ -109,17 +109,32 @@ namespace AddEditor.ui
         }
 
         /// <summary>
-        /// A focused button uses the arrows to move the focus, so they never reach KeyDown.
+        /// A focused button uses the arrows to move the focus, so they never reach KeyDown, and
+        /// Space and Return to click itself, so they go to the player alone.
         /// </summary>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
             if (Control.FromHandle(msg.HWnd) is Button && player.runningPlugin != null &&
-                (keyData == Keys.Left || keyData == Keys.Right || keyData == Keys.Up || keyData == Keys.Down))
+                (keyData == Keys.Left || keyData == Keys.Right || keyData == Keys.Up || keyData == Keys.Down ||
+                 keyData == Keys.Space || keyData == Keys.Return))
             {
-                player.HandleKeyPress(keyData.ToString());
+                player.HandleKeyPress(keyData == Keys.Return ? "Return" : keyData.ToString());
                 return true;
             }
             return base.ProcessCmdKey(ref msg, keyData);
+        }
+
+        /// <summary>
+        /// Mono's button clicks itself when Space comes up, even if ProcessCmdKey took the press.
+        /// </summary>
+        protected override bool ProcessKeyPreview(ref Message msg)
+        {
+            if (msg.Msg == 0x101 && (Keys)(int)msg.WParam == Keys.Space &&
+                Control.FromHandle(msg.HWnd) is Button && player.runningPlugin != null)
+            {
+                return true;
+            }
+            return base.ProcessKeyPreview(ref msg);
         }
 
         private void btnLicence_Click(object sender, EventArgs e)

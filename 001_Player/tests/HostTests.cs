@@ -196,13 +196,20 @@ public class HostTests : IDisposable
     }
 
     [Fact]
-    public void ArrowsReachThePlayerWhileAButtonHasTheFocus()
+    public void KeysReachThePlayerAloneWhileAButtonHasTheFocus()
     {
         plugin.player.Playlist = new[] { Ev("clip_a.mp4", 0, 3000), Ev("clip_a.mp4", 4000, 6000) };
-        Message msg = Message.Create(Ui.Get<Button>(host, "btnLicence").Handle, 0x100, (IntPtr)Keys.Right, IntPtr.Zero);
+        Button focused = Ui.Get<Button>(host, "btnLicence");
+        Message msg = Message.Create(focused.Handle, 0x100, (IntPtr)Keys.Right, IntPtr.Zero);
         Assert.True((bool)Ui.Call(host, "ProcessCmdKey", msg, Keys.Right));
         Assert.Equal(1, Ui.Get<int>(window, "cursorindex"));
-        Assert.Equal("Right ", plugin.keys);
+
+        // Space plays the cursor's event and, coming up, does not click the button too.
+        Assert.True((bool)Ui.Call(host, "ProcessCmdKey", msg, Keys.Space));
+        Ui.Call(focused, "ProcessKeyMessage", Message.Create(focused.Handle, 0x101, (IntPtr)Keys.Space, IntPtr.Zero));
+        Assert.True(PlaysEvent(1));
+        Assert.False(Ui.Get<frmLicensing>(host, "licensing").Visible);
+        Assert.Equal("Right Space ", plugin.keys);
     }
 
     [Fact]
