@@ -25,22 +25,26 @@ public class FootballTests
         return ev;
     }
 
+    static Match NewMatch(string file, string date, params FootballEvent[] events)
+    {
+        Match match = new Match();
+        match.setTeam1("Arsenal");
+        match.setTeam2("Chelsea");
+        match.setDate(date);
+        match.setFilename(Ui.Data + file);
+        match.setEvents(events);
+        return match;
+    }
+
     /// <summary>
     /// A match put in the database as the tries do: Arsenal v Chelsea, three events.
     /// </summary>
     static Match AddMatch(string file)
     {
-        Match match = new Match();
-        match.setTeam1("Arsenal");
-        match.setTeam2("Chelsea");
-        match.setDate("2010-05-01 15:00");
-        match.setFilename(Ui.Data + file);
-        match.setEvents(new[]
-        {
+        Match match = NewMatch(file, "2010-05-01 15:00",
             Ev(117, "Kick off", 1000, 3, "Team", "Arsenal", "T1"),
             Ev(16, "Goal", 3000, 5, "Team", "Arsenal", "T1", "Player", "Henry", "P14"),
-            Ev(16, "Goal", 6000, 2, "Team", "Chelsea", "T2", "Team 2", "Arsenal", "T1", "Player", "Drogba", "P11", "Player 2", "Henry", "P14"),
-        });
+            Ev(16, "Goal", 6000, 2, "Team", "Chelsea", "T2", "Team 2", "Arsenal", "T1", "Player", "Drogba", "P11", "Player 2", "Henry", "P14"));
         new editdata().addMatch(match);
         return match;
     }
@@ -108,6 +112,12 @@ public class FootballTests
         Assert.DoesNotContain(Ui.Get<ListBox>(Browser, "lstMatches").Items.Cast<string>(), s => s.StartsWith(Ui.Data + "deleted.mp4"));
         Assert.False(new editdata().fileInDB(Ui.Data + "deleted.mp4"));
         Assert.Equal(0L, new System.Data.SQLite.SQLiteCommand("select count(*) from events where match = " + match.getID(), editdata.conn).ExecuteScalar());
+
+        // A match without events reads back with none and is deleted all the same.
+        new editdata().addMatch(NewMatch("empty.mp4", "2010-05-02 15:00"));
+        Select("empty.mp4");
+        Ui.Click(Browser, "btnDelete_Click");
+        Assert.False(new editdata().fileInDB(Ui.Data + "empty.mp4"));
     }
 
     [Fact]
@@ -136,6 +146,8 @@ public class FootballTests
     [Fact]
     public void AMatchReadBackHasItsTeamsEventsAndProperties()
     {
+        // A save that fails leaves no transaction open, so the next one is in the file.
+        Assert.Throws<FormatException>(() => new editdata().addMatch(NewMatch("unsaved.mp4", "next spring")));
         Match stored = new editdata().getMatch(AddMatch("stored.mp4").getID());
         Assert.Equal("2010-05-01 15:00:00", stored.getDate());
         Assert.Equal(Ui.Data + "stored.mp4", stored.getFilename());
@@ -144,5 +156,10 @@ public class FootballTests
             new object[] { goal.type, goal.name, goal.start, goal.rating, goal.team1, goal.team1id, goal.team2, goal.player1, goal.player2id });
         Assert.Null(stored.getEvents()[0].player1);
         Assert.Equal(-1, stored.get2ndKickOff());
+        using (System.Data.SQLite.SQLiteConnection other = new System.Data.SQLite.SQLiteConnection(editdata.conn.ConnectionString))
+        {
+            other.Open();
+            Assert.Equal(1L, new System.Data.SQLite.SQLiteCommand("select count(*) from matches where id = " + stored.getID(), other).ExecuteScalar());
+        }
     }
 }

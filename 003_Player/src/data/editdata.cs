@@ -231,14 +231,14 @@ namespace Player.data
         {
             Event[] events = newmatch.getEvents();
             SQLiteCommand command = conn.CreateCommand();
-            SQLiteTransaction myTrans;
             string SQLString;
             
             //filter path to seperate path and filename
             string filename = newmatch.getFilename().Substring(newmatch.getFilename().LastIndexOf("\\") + 1);
             string filepath = newmatch.getFilename().Substring(0, newmatch.getFilename().Length - filename.Length);
 
-            myTrans = conn.BeginTransaction();
+            // Disposed on the way out, which rolls back whatever an exception left uncommitted.
+            using SQLiteTransaction myTrans = conn.BeginTransaction();
 
             SQLString = "insert into matches ('team1','team2','date','filename','filepath') values (@team1,@team2,@date,@filename,@filepath)";
             command.CommandText = SQLString;
@@ -316,22 +316,22 @@ namespace Player.data
 
             }
 
-            // On an exception before this line the transaction is never committed.
+            // On an exception before this line the transaction is rolled back, not committed.
             myTrans.Commit();
             command.Dispose();
             return newmatch.getID();   
         }
 
         /// <summary>
-        /// Deletes children before parents, all inside one transaction. It uses the ids held in the
-        /// Match, not a fresh query.
+        /// Deletes children before parents, all inside one transaction, which an exception rolls
+        /// back. It uses the ids held in the Match, not a fresh query.
         /// </summary>
         public void deleteMatch(Match match)
         {
             SQLiteCommand command = conn.CreateCommand();
-            SQLiteTransaction myTrans;
-            myTrans = conn.BeginTransaction();
-            foreach (FootballEvent evt in match.getEvents())
+            using SQLiteTransaction myTrans = conn.BeginTransaction();
+            // getMatch leaves the events null for a match without any.
+            foreach (FootballEvent evt in match.getEvents() ?? new FootballEvent[0])
             {
                 if (evt.Properties != null)
                 {

@@ -18,8 +18,8 @@ namespace Player.ui
             // Creates the folder on first use so the Save below has somewhere to write.
             if (!System.IO.Directory.Exists(capPath)) System.IO.Directory.CreateDirectory(capPath);
 
-            Bitmap imageBitmap = new Bitmap(screenRect.Width,screenRect.Height);
-            Graphics imageGraphics = Graphics.FromImage(imageBitmap);
+            using Bitmap imageBitmap = new Bitmap(screenRect.Width,screenRect.Height);
+            using Graphics imageGraphics = Graphics.FromImage(imageBitmap);
             imageGraphics.CopyFromScreen(screenRect.X, screenRect.Y, 0, 0, imageBitmap.Size);
             imageGraphics.Dispose();
             // The caller's name is Base64-encoded so any characters it contains still form a legal
@@ -47,7 +47,8 @@ namespace Player.ui
             // Non-ASCII characters become '?', so two names differing only in those characters map
             // to the same file.
             byte[] b = System.Text.Encoding.ASCII.GetBytes(name);
-            string es = Convert.ToBase64String(b);
+            // Base64's '/' would stand for a folder; '_' is not in its alphabet.
+            string es = Convert.ToBase64String(b).Replace('/', '_');
             return es + ".bmp";
         }
     }

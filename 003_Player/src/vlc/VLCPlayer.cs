@@ -48,11 +48,13 @@ namespace Player.vlc
 
         /// <summary>
         /// Takes a time in the same units as LengthGet and turns it into a 0-1 fraction; with
-        /// length 90000 and time 45000 the position is 0.5.
+        /// length 90000 and time 45000 the position is 0.5. Does nothing while the length is not
+        /// known yet.
         /// </summary>
         public void setTime(int time)
         {
-            vlcinstance.PositionSet((float)time / (float)vlcinstance.LengthGet);
+            if (vlcinstance.LengthGet > 0)
+                vlcinstance.PositionSet((float)time / (float)vlcinstance.LengthGet);
             reportError();
         }
 
