@@ -51,7 +51,8 @@ namespace Player
             {
                 return;
             }
-            filter.currentWholePlaylist = filter.play(matches[lstMatches.SelectedIndex].getEvents());
+            // A match without events has none to play, so the host's playlist empties.
+            filter.currentWholePlaylist = filter.play(matches[lstMatches.SelectedIndex].getEvents() ?? new FootballEvent[0]);
         }
 
         private void btnDelete_Click(object sender, EventArgs e)

@@ -113,9 +113,11 @@ public class FootballTests
         Assert.False(new editdata().fileInDB(Ui.Data + "deleted.mp4"));
         Assert.Equal(0L, new System.Data.SQLite.SQLiteCommand("select count(*) from events where match = " + match.getID(), editdata.conn).ExecuteScalar());
 
-        // A match without events reads back with none and is deleted all the same.
+        // A match without events reads back with none: it plays nothing and is deleted all the same.
         new editdata().addMatch(NewMatch("empty.mp4", "2010-05-02 15:00"));
         Select("empty.mp4");
+        Ui.Click(Browser, "btnPlay_Click");
+        Assert.Empty(Host().getWholePlaylist());
         Ui.Click(Browser, "btnDelete_Click");
         Assert.False(new editdata().fileInDB(Ui.Data + "empty.mp4"));
     }
