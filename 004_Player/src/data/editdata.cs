@@ -106,7 +106,7 @@ namespace Player.data
         /// </summary>
         public Formula1Event[] getEvents(int matchid)
         {
-            SQLiteCommand command = conn.CreateCommand();
+            using SQLiteCommand command = conn.CreateCommand();
             command.CommandText = "select id from events where match = " + matchid + " order by start";
             Formula1Event[] events = null;
             int counter = 0;
@@ -125,9 +125,9 @@ namespace Player.data
         /// </summary>
         public Formula1Event getEvent(int eventid)
         {
-            SQLiteCommand command = conn.CreateCommand();
+            using SQLiteCommand command = conn.CreateCommand();
             command.CommandText = "select events.*, matches.filename, matches.filepath from events, matches where matches.id = events.match and events.id = " + eventid;
-            SQLiteDataReader reader = command.ExecuteReader();
+            using SQLiteDataReader reader = command.ExecuteReader();
             reader.Read();
             Formula1Event e = new Formula1Event();
             e.id = Convert.ToInt32(reader["id"]);
@@ -153,7 +153,7 @@ namespace Player.data
         /// </summary>
         private Property[] getProperties(int eventid)
         {
-            SQLiteCommand command = conn.CreateCommand();
+            using SQLiteCommand command = conn.CreateCommand();
             command.CommandText = "select id from properties where eventid = " + eventid;
             Property[] properties = null;
             int counter = 0;
@@ -173,9 +173,9 @@ namespace Player.data
         /// </summary>
         private Property getProperty(int propertyid)
         {
-            SQLiteCommand command = conn.CreateCommand();
+            using SQLiteCommand command = conn.CreateCommand();
             command.CommandText = "select * from properties where id = " + propertyid;
-            SQLiteDataReader reader = command.ExecuteReader();
+            using SQLiteDataReader reader = command.ExecuteReader();
             reader.Read();
             Property p = new Property();
             p.id = Convert.ToInt32(reader[0]);
@@ -192,7 +192,7 @@ namespace Player.data
         /// </summary>
         public bool fileInDB(string newfilename)
         {
-            SQLiteCommand command = conn.CreateCommand();
+            using SQLiteCommand command = conn.CreateCommand();
             // For example, "C:\Videos\race.mp4" gives "race.mp4" and "C:\Videos\". With no
             // backslash, LastIndexOf returns -1, so the whole string is the name and the folder is
             // empty.
@@ -200,7 +200,7 @@ namespace Player.data
 
             string filepath = newfilename.Substring(0, newfilename.Length - filename.Length);
             command.CommandText = "select * from matches where filename = '" + escape(filename) + "' and filepath = '" + escape(filepath) + "'";
-            SQLiteDataReader reader = command.ExecuteReader();
+            using SQLiteDataReader reader = command.ExecuteReader();
             reader.Read();
             if (reader.HasRows)
             {
@@ -217,13 +217,13 @@ namespace Player.data
         /// <summary>
         /// Inserts the match, its events and their properties in one transaction, writes the new
         /// ids back into the objects and returns the match id. getEvents must not be null, and
-        /// every event must be a Formula1Event.
+        /// every event must be a Formula1Event; on an exception the transaction rolls back.
         /// </summary>
         public int addMatch(Match newmatch)
         {
             Event[] events = newmatch.getEvents();
             SQLiteCommand command = conn.CreateCommand();
-            SQLiteTransaction trans = conn.BeginTransaction();
+            using SQLiteTransaction trans = conn.BeginTransaction();
             string theQuery;
 
             //escape filename and set variables
@@ -283,7 +283,8 @@ namespace Player.data
                 }
 
             }
-            // Nothing is kept until this commit.
+            // Nothing is kept until this commit; leaving before it disposes the transaction, which
+            // rolls it back.
             trans.Commit();
             command.Dispose();
             return newmatch.getID();
@@ -292,13 +293,14 @@ namespace Player.data
         /// <summary>
         /// Deletes by the ids held in the match object, so the object must reflect the database, as
         /// after getMatch. Properties go first, then events, then the match, all in one
-        /// transaction.
+        /// transaction, which an exception rolls back. getMatch leaves the events of a match
+        /// without any null.
         /// </summary>
         public void deleteMatch(Match match)
         {
             SQLiteCommand command = conn.CreateCommand();
-            SQLiteTransaction trans = conn.BeginTransaction();
-            Formula1Event[] events = match.getEvents();
+            using SQLiteTransaction trans = conn.BeginTransaction();
+            Formula1Event[] events = match.getEvents() ?? new Formula1Event[0];
             foreach (Formula1Event e in events)
             {
                 if (e.Properties != null)
