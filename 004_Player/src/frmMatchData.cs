@@ -69,7 +69,7 @@ namespace Player
             try
             {
                 string filter = Path.GetFileName(mediapath) + "," + races[racelist.SelectedIndex].name;
-                string URL = "http://www3.rentatro.example/dataproviders/f1/" + races[racelist.SelectedIndex].url + "&notes=" + filter;
+                string URL = "http://www3.rentatro.example/dataproviders/f1/" + races[racelist.SelectedIndex].url + "&notes=" + Uri.EscapeDataString(filter);
                 // This returns at once. The catch below sees only failures raised while starting
                 // the download.
                 wc.DownloadFileAsync(new Uri(URL), matchpath);

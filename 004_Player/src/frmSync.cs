@@ -74,20 +74,20 @@ namespace Player
         private void btn1stkick_Click(object sender, EventArgs e)
         {
             // Player time in seconds, as the *1000 in btnDone_Click and the 2-second preview step
-            // imply.
-            offset1st = syncPlayer.getTime();
+            // imply. getTime's -1, no time known yet, leaves the start unmarked.
+            offset1st = Math.Max(0, syncPlayer.getTime());
             updatesynced();
         }
 
         /// <summary>
         /// Parses "m:ss" into seconds; for example, "12:34" gives 754. Returns -1 for text shorter
-        /// than 4 characters, seconds above 59, or more than two parts.
+        /// than 4 characters or without a colon, seconds above 59, or more than two parts.
         /// </summary>
         private int getSeconds(string time)
         {
             char[] splitter = { ':' };
             string[] split = time.Split(splitter);
-            if (time.Length < 4)
+            if (time.Length < 4 || split.Length < 2)
             {
                 return -1;
             }

@@ -42,10 +42,10 @@ public class Formula1Tests
     /// <summary>
     /// A race in the database, read from an .evx as the browser adds it.
     /// </summary>
-    static Match AddRace(string race, int syncoffset = 0)
+    static Match AddRace(string race, int syncoffset = 0, string video = "clip_a.mp4")
     {
         Match match = new evx().readevx(WriteEvx(race + ".evx", race, "2011-04-10 09:00"));
-        match.setFilename(Ui.Data + "clip_a.mp4");
+        match.setFilename(Ui.Data + video);
         foreach (Formula1Event ev in match.getEvents())
         {
             ev.syncoffset = syncoffset;
@@ -142,7 +142,8 @@ public class Formula1Tests
     [Fact]
     public void SelectingARaceShowsItsPreview()
     {
-        Match race = AddRace("Preview GP");
+        // A name whose Base64 form holds a '/'.
+        Match race = AddRace("Preview GP", 0, "鈴鹿サーキット.mp4");
         screencapper.Capture(new Rectangle(0, 0, 40, 30), race.getFilename());
         frmBrowser browser = new frmBrowser();
         Select(browser, "Preview GP");
@@ -176,14 +177,28 @@ public class Formula1Tests
     {
         StartProvider();
         File.WriteAllText(Path.Combine(Folder, "bad.evx"), string.Format(Evx, "Bad GP", "2010-01-01").Replace("1000", "soon"));
-        frmMatchData matchData = new frmMatchData();
-        matchData.setMediaPath(Ui.Data + "bad.mp4");
-        matchData.setBrowser(new frmBrowser());
-        matchData.Show();
-        ListBox races = Ui.Get<ListBox>(matchData, "racelist");
-        races.SelectedIndex = races.Items.Cast<string>().ToList().FindIndex(s => s.EndsWith(" - Bad GP"));
-        Assert.Equal("There was an error downloading the event file", Ui.Answer(DialogResult.OK, () => Ui.Click(matchData, "btnSelectMatch_Click")));
-        Assert.False(InDatabase("Bad GP"));
+        // Only blank events, whose properties are skipped too: without a date the save fails once
+        // its transaction has begun.
+        File.WriteAllText(Path.Combine(Folder, "blank.evx"), @"<events><event name=""Blank"" start=""0"" stop=""1"">
+  <property name=""RaceName"" id=""1"" value=""Blank GP""/><property name=""Date"" id=""2"" value=""2010-01-02""/></event></events>");
+        foreach (string race in new[] { "Bad GP", "Blank GP" })
+        {
+            frmMatchData matchData = new frmMatchData();
+            matchData.setMediaPath(Ui.Data + "bad.mp4");
+            matchData.setBrowser(new frmBrowser());
+            matchData.Show();
+            ListBox races = Ui.Get<ListBox>(matchData, "racelist");
+            races.SelectedIndex = races.Items.Cast<string>().ToList().FindIndex(s => s.EndsWith(" - " + race));
+            Assert.Equal("There was an error downloading the event file", Ui.Answer(DialogResult.OK, () => Ui.Click(matchData, "btnSelectMatch_Click")));
+            Assert.False(InDatabase(race));
+        }
+        // No transaction was left open: a later race is in the file.
+        AddRace("Kept GP");
+        using (System.Data.SQLite.SQLiteConnection other = new System.Data.SQLite.SQLiteConnection(editdata.conn.ConnectionString))
+        {
+            other.Open();
+            Assert.Equal(1L, new System.Data.SQLite.SQLiteCommand("select count(*) from matches where racename = 'Kept GP'", other).ExecuteScalar());
+        }
 
         WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:1");
         Assert.Equal("A connection to the internet was Unavailable", Ui.Answer(DialogResult.OK, () => new frmMatchData().Show()));
@@ -197,6 +212,8 @@ public class Formula1Tests
         Select(browser, "Sync GP");
         Ui.Click(browser, "btnSync_Click");
         frmSync sync = Ui.Get<frmSync>(browser, "sync");
+        // Marked before the player knows a time: no mark.
+        Ui.Click(sync, "btn1stkick_Click");
         Assert.Equal("You Havn't Synced the start of the game.", Ui.Answer(DialogResult.OK, () => Ui.Click(sync, "btnDone_Click")));
         object player = Ui.Get<object>(sync, "syncPlayer");
         Assert.True(Ui.WaitFor(() => (int)Ui.Call(player, "getTime") >= 2));

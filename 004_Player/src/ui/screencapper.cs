@@ -24,8 +24,8 @@ namespace Player.ui
             }
 
             // A rectangle with zero width or height makes the Bitmap constructor throw.
-            Bitmap bmp = new Bitmap(screenRect.Width, screenRect.Height);
-            Graphics gfxScreenshot = Graphics.FromImage(bmp);
+            using Bitmap bmp = new Bitmap(screenRect.Width, screenRect.Height);
+            using Graphics gfxScreenshot = Graphics.FromImage(bmp);
 
             gfxScreenshot.CopyFromScreen(screenRect.X, screenRect.Y, 0, 0, bmp.Size);
             gfxScreenshot.Dispose();
@@ -52,11 +52,12 @@ namespace Player.ui
         }
 
         /// <summary>
-        /// The same name always maps to the same file, e.g. "AB" becomes "QUI=.bmp".
+        /// The same name always maps to the same file, e.g. "AB" becomes "QUI=.bmp". Base64's '/'
+        /// would stand for a folder, so it becomes '_', which is not in its alphabet.
         /// </summary>
         private static string capNameEncode(string name){
             byte[] clearBytes = Encoding.ASCII.GetBytes(name);
-            string b64 = Convert.ToBase64String(clearBytes);
+            string b64 = Convert.ToBase64String(clearBytes).Replace('/', '_');
             return b64 + ".bmp";
         }
     }
