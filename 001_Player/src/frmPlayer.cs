@@ -229,6 +229,8 @@ namespace Player
                     TimeSpan stoptime = TimeSpan.FromSeconds((data.stop + data.leadout) / 1000);
                     ToolTip pbToolTip = new ToolTip();
                     pbToolTip.SetToolTip(pb, data.name + "\n" + starttime.ToString() + " - " + stoptime.ToString());
+                    // The tooltip goes with its icon when deleteIconLine disposes the strip.
+                    pb.Disposed += delegate { pbToolTip.Dispose(); };
 
                     #endregion Tooltip
 
