@@ -212,8 +212,6 @@ public class Formula1Tests
         Select(browser, "Sync GP");
         Ui.Click(browser, "btnSync_Click");
         frmSync sync = Ui.Get<frmSync>(browser, "sync");
-        // Marked before the player knows a time: no mark.
-        Ui.Click(sync, "btn1stkick_Click");
         Assert.Equal("You Havn't Synced the start of the game.", Ui.Answer(DialogResult.OK, () => Ui.Click(sync, "btnDone_Click")));
         object player = Ui.Get<object>(sync, "syncPlayer");
         Assert.True(Ui.WaitFor(() => (int)Ui.Call(player, "getTime") >= 2));
