@@ -21,7 +21,7 @@ static class Ui
     /// The checkout, seen from a part's tests/bin/Debug.
     /// </summary>
     public static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../"));
-    public static readonly string Data = Root + "001_Player/tests/data/";
+    public static readonly string Data = Root + "Player/tests/data/";
 
     /// <summary>
     /// The runner starts in the tests' folder; the programs run from out/.
