@@ -28,7 +28,7 @@ namespace Player
         public static PlugIns.IPlugin thisPlugin { get; set; }
 
         private static string m_name = "Formula 1";
-        private static frmBrowser FootballUI = null;
+        private static frmBrowser Formula1UI = null;
         private static Panel m_pnlUI = null;
         public static Panel pnlUI
         {
@@ -41,23 +41,23 @@ namespace Player
                 m_pnlUI = value;
                 // The form is created once; each later panel assignment re-parents the same
                 // instance.
-                if (FootballUI == null)
+                if (Formula1UI == null)
                 {
-                    FootballUI = new frmBrowser();
+                    Formula1UI = new frmBrowser();
                 }
                 // A form must stop being top-level before it can take a control as Parent,
                 // otherwise Windows Forms throws.
-                FootballUI.TopLevel = false;
+                Formula1UI.TopLevel = false;
                 // pnlUI reads m_pnlUI, so the assignment above has to come first.
-                FootballUI.Parent = pnlUI;
-                FootballUI.Top = 0;
-                FootballUI.Left = 0;
-                FootballUI.Width = pnlUI.Width;
-                FootballUI.Height = pnlUI.Height;
-                FootballUI.Anchor = (AnchorStyles.Bottom | AnchorStyles.Right);
-                FootballUI.FormBorderStyle = FormBorderStyle.None;
-                FootballUI.Dock = DockStyle.Fill;
-                FootballUI.Show();
+                Formula1UI.Parent = pnlUI;
+                Formula1UI.Top = 0;
+                Formula1UI.Left = 0;
+                Formula1UI.Width = pnlUI.Width;
+                Formula1UI.Height = pnlUI.Height;
+                Formula1UI.Anchor = (AnchorStyles.Bottom | AnchorStyles.Right);
+                Formula1UI.FormBorderStyle = FormBorderStyle.None;
+                Formula1UI.Dock = DockStyle.Fill;
+                Formula1UI.Show();
             }
         }
 

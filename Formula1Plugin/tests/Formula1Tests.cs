@@ -107,7 +107,7 @@ public class Formula1Tests
         return Ui.Get<frmPlayer>(host, "player");
     }
 
-    static frmBrowser HostBrowser { get { return Ui.Get<frmBrowser>(typeof(PluginData), "FootballUI"); } }
+    static frmBrowser HostBrowser { get { return Ui.Get<frmBrowser>(typeof(PluginData), "Formula1UI"); } }
 
     /// <summary>
     /// A race played in the host from its browser, as a user starts it.

@@ -18,7 +18,7 @@ namespace Player
         /// Arguments are read from GetCommandLineArgs, not from the Main parameter. Index 0 there
         /// is the executable path, so args[1] is the skin name and args[2] the plug-in directory.
         /// </summary>
-        public static void Main(string[] lol)
+        public static void Main(string[] ignoredArgs)
         {
             try
             {

@@ -297,12 +297,12 @@ namespace Player.data
 
                 
 
-                EventMenuItem header_menu = new EventMenuItem();
-                header_menu.returndata = "rating-" + rating;
+                EventMenuItem rating_menu = new EventMenuItem();
+                rating_menu.returndata = "rating-" + rating;
                 // With rating 3 this reads "Only 3+ Stars" and returns "rating-3".
-                header_menu.text = "Only " + rating + "+ Stars";
+                rating_menu.text = "Only " + rating + "+ Stars";
                 Array.Resize(ref menuitems, menuitems.Length + 1);
-                menuitems[menuitems.Length - 1] = header_menu;
+                menuitems[menuitems.Length - 1] = rating_menu;
 
                
 

@@ -43,12 +43,12 @@ namespace Player.data
                     {
                         formula1events[cnt].leadout = Convert.ToInt32(eventNode["leadOut"].InnerText) * 5;
                     }
-                    foreach (XmlAttribute eventAttributes in eventAttribs)
+                    foreach (XmlAttribute eventAttribute in eventAttribs)
                     {
-                        switch (eventAttributes.Name)
+                        switch (eventAttribute.Name)
                         {
                             case "name":
-                                formula1events[cnt].name = eventAttributes.Value.ToString();
+                                formula1events[cnt].name = eventAttribute.Value.ToString();
                                 // The length check guards Substring(0, 6). Any name beginning
                                 // "Goal (" becomes plain "Goal", so all such events share one
                                 // filter value.
@@ -61,60 +61,59 @@ namespace Player.data
                                 }
                                 break;
                             case "start":
-                                formula1events[cnt].start = Convert.ToInt32(eventAttributes.Value);
+                                formula1events[cnt].start = Convert.ToInt32(eventAttribute.Value);
                                 break;
                             case "stop":
-                                formula1events[cnt].stop = Convert.ToInt32(eventAttributes.Value);
+                                formula1events[cnt].stop = Convert.ToInt32(eventAttribute.Value);
                                 break;
                             case "eventTypeId":
                                 // type holds the parsed number, and typefull keeps the attribute
                                 // text unchanged.
-                                formula1events[cnt].type = Convert.ToInt32(eventAttributes.Value);
-                                formula1events[cnt].typefull = eventAttributes.Value;
+                                formula1events[cnt].type = Convert.ToInt32(eventAttribute.Value);
+                                formula1events[cnt].typefull = eventAttribute.Value;
                                 break;
                             case "iconfile":
                                 char[] delimiterChars = { '\\', '/' };
                                 // Keeps only the file name after the last slash or backslash:
                                 // "icons\\flag.png" becomes "flag.png".
-                                string[] filepathparts = eventAttributes.Value.Split(delimiterChars);
+                                string[] filepathparts = eventAttribute.Value.Split(delimiterChars);
                                 formula1events[cnt].iconpath = filepathparts[filepathparts.Length - 1];
                                 break;
                             case "rating":
-                                formula1events[cnt].rating = Convert.ToInt32(eventAttributes.Value);
+                                formula1events[cnt].rating = Convert.ToInt32(eventAttribute.Value);
                                 break;
                         }
                     }
-                    var eventProperties = eventNode.ChildNodes;
-                    foreach (XmlNode theseeventProperties in eventProperties)
+                    foreach (XmlNode childNode in eventNode.ChildNodes)
                     {
                         // Only "property" children are read here; leadIn and leadOut were handled
                         // above.
-                        if (theseeventProperties.Name == "property")
+                        if (childNode.Name == "property")
                         {
                             Property thisprop = new Property();
-                            XmlAttributeCollection eventpropertyAttribs = theseeventProperties.Attributes;
-                            foreach (XmlAttribute propertyAttribs in eventpropertyAttribs)
+                            XmlAttributeCollection eventpropertyAttribs = childNode.Attributes;
+                            foreach (XmlAttribute propertyAttribute in eventpropertyAttribs)
                             {
-                                switch (propertyAttribs.Name)
+                                switch (propertyAttribute.Name)
                                 {
                                     case "name":
                                         // Names longer than "Drivers" that start with it collapse
                                         // to "Drivers". A name that is exactly "Drivers" passes
                                         // through the else branch unchanged.
-                                        if (propertyAttribs.Value.Length > 7 && propertyAttribs.Value.Substring(0, 7) == "Drivers")
+                                        if (propertyAttribute.Value.Length > 7 && propertyAttribute.Value.Substring(0, 7) == "Drivers")
                                         {
                                             thisprop.name = "Drivers";
                                         }
                                         else
                                         {
-                                            thisprop.name = propertyAttribs.Value;
+                                            thisprop.name = propertyAttribute.Value;
                                         }
                                         break;
                                     case "id":
-                                        thisprop.typeid = propertyAttribs.Value;
+                                        thisprop.typeid = propertyAttribute.Value;
                                         break;
                                     case "value":
-                                        thisprop.value = propertyAttribs.Value;
+                                        thisprop.value = propertyAttribute.Value;
                                         break;
                                 }
                             }
