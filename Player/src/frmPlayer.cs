@@ -48,7 +48,7 @@ namespace Player
         {
             get
             {
-                return ((PlugIns.IPlugin) (m_runningPlugin));
+                return m_runningPlugin;
             }
             set
             {

@@ -54,7 +54,7 @@ namespace Player.vlc
         public void setTime(int time)
         {
             if (vlcinstance.LengthGet > 0)
-                vlcinstance.PositionSet((float)time / (float)vlcinstance.LengthGet);
+                vlcinstance.PositionSet((float)time / vlcinstance.LengthGet);
             reportError();
         }
 
@@ -66,7 +66,7 @@ namespace Player.vlc
         {
             if (vlcinstance.PositionGet > 0 && vlcinstance.LengthGet > 0)
             {
-                int output = (int)((float)vlcinstance.PositionGet * (float)vlcinstance.LengthGet);
+                int output = (int)(vlcinstance.PositionGet * vlcinstance.LengthGet);
                 reportError();
                 return output;
             }

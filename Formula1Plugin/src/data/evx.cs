@@ -27,7 +27,7 @@ namespace Player.data
             {
                 XmlAttributeCollection eventAttribs = eventNode.Attributes;
                 // Every event element must carry a name attribute; a missing one throws here.
-                if (eventAttribs["name"].Value.ToString() != "Blank")
+                if (eventAttribs["name"].Value != "Blank")
                 {
                     // cnt counts kept events only, so it is always the index of the slot just
                     // added.
@@ -48,7 +48,7 @@ namespace Player.data
                         switch (eventAttribute.Name)
                         {
                             case "name":
-                                formula1events[cnt].name = eventAttribute.Value.ToString();
+                                formula1events[cnt].name = eventAttribute.Value;
                                 // The length check guards Substring(0, 6). Any name beginning
                                 // "Goal (" becomes plain "Goal", so all such events share one
                                 // filter value.

@@ -48,7 +48,7 @@ namespace Player.vlc {
         public void setTime(int time) {
             // Converts seconds to a 0..1 fraction of the length, e.g. 30 of 120 gives 0.25. The
             // cast keeps the division in floating point.
-            vlcinstance.PositionSet((float)time / (float)vlcinstance.LengthGet);
+            vlcinstance.PositionSet((float)time / vlcinstance.LengthGet);
             reportError();
         }
 
