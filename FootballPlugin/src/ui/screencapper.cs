@@ -37,8 +37,7 @@ namespace Player.ui
             }
             catch
             {
-                Bitmap imageBitmap = new Bitmap(1, 1);
-                return imageBitmap;
+                return new Bitmap(1, 1);
             }
         }
 
@@ -48,8 +47,7 @@ namespace Player.ui
             // to the same file.
             byte[] b = System.Text.Encoding.ASCII.GetBytes(name);
             // Base64's '/' would stand for a folder; '_' is not in its alphabet.
-            string es = Convert.ToBase64String(b).Replace('/', '_');
-            return es + ".bmp";
+            return Convert.ToBase64String(b).Replace('/', '_') + ".bmp";
         }
     }
 }

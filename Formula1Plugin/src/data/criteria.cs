@@ -118,13 +118,12 @@ namespace Player.data
 
         public static object[] getFields()
         {
-            object[] fields =
+            return new object[]
 	        {
                 "Driver",
                 "Event",
                 "Rating"
 	        };
-            return fields;
         }
 
         /// <summary>
@@ -134,37 +133,32 @@ namespace Player.data
         {
             if (_field == null)
             {
-                object[] emptyOps = new object[0];
-                return emptyOps;
+                return new object[0];
             }
             switch (_field)
             {
                 case "Driver":
-                    object[] driverOps =
+                    return new object[]
 	                {
                         "is",
                         "is not"
 	                };
-                    return driverOps;
                 case "Event":
-                    object[] eventOps =
+                    return new object[]
 	                {
                         "is",
                         "is not"
 	                };
-                    return eventOps;
                 case "Rating":
-                    object[] ratingOps =
+                    return new object[]
 	                {
                         "is",
                         "is not",
                         "greater than",
                         "less than"
 	                };
-                    return ratingOps;
             }
-            object[] emptyOp = new object[0];
-            return emptyOp;
+            return new object[0];
         }
 
         public static object[] getValues(string _field)
@@ -177,7 +171,7 @@ namespace Player.data
                     return getEventValues();
                 case "Rating":
                     // Strings, because appliesTo parses value with Convert.ToInt32.
-                    object[] ratingValues =
+                    return new object[]
 	                {
                         "1",
                         "2",
@@ -185,10 +179,8 @@ namespace Player.data
                         "4",
                         "5"
 	                };
-                    return ratingValues;
             }
-            object[] emptyValues = new object[0];
-            return emptyValues;
+            return new object[0];
         }
 
         /// <summary>

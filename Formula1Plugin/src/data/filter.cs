@@ -54,8 +54,6 @@ namespace Player.data
             int[] tallys = new int[_playlist.Length];
             int x = 0;
 
-            newplaylist = new Formula1Event[0];
-
             foreach (Formula1Event e in _playlist)
             {
                 foreach (criteria c in searchcriteria)

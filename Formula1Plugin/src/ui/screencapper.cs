@@ -30,8 +30,7 @@ namespace Player.ui
             gfxScreenshot.CopyFromScreen(screenRect.X, screenRect.Y, 0, 0, bmp.Size);
             gfxScreenshot.Dispose();
 
-            string fn = capPath + capNameEncode(filename);
-            bmp.Save(fn);
+            bmp.Save(capPath + capNameEncode(filename));
 
         }
 
@@ -57,8 +56,7 @@ namespace Player.ui
         /// </summary>
         private static string capNameEncode(string name){
             byte[] clearBytes = Encoding.ASCII.GetBytes(name);
-            string b64 = Convert.ToBase64String(clearBytes).Replace('/', '_');
-            return b64 + ".bmp";
+            return Convert.ToBase64String(clearBytes).Replace('/', '_') + ".bmp";
         }
     }
 }
