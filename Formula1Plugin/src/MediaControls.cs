@@ -31,7 +31,7 @@ namespace Player
             trkPosition.TickStyle = TickStyle.None;
             trkPosition.SetBounds(128, 2, 270, 30);
             trkPosition.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            trkPosition.Scroll += delegate { player.setPosition(trkPosition.Value / 1000f); };
+            trkPosition.Scroll += delegate { player.setPosition((float)trkPosition.Value / trkPosition.Maximum); };
             lblTime.SetBounds(402, 8, 76, 20);
             lblTime.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             Controls.AddRange(new Control[] { btnPlay, btnPause, trkPosition, lblTime });
@@ -48,7 +48,7 @@ namespace Player
 
         private void followPlayer(object sender, EventArgs e)
         {
-            trkPosition.Value = (int)(player.getPosition() * 1000);
+            trkPosition.Value = (int)(player.getPosition() * trkPosition.Maximum);
             lblTime.Text = TimeSpan.FromSeconds(Math.Max(0, player.getTime())).ToString();
         }
     }
